@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.Animations;
+
+namespace telrira.wm
+{
+
+    public class StateL2 : StateMachineBehaviour
+    {
+        // OnStateEnter is called before OnStateEnter is called on any state inside this state machine
+        override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            // Records this level and resets the transition, so Init can restore it later.
+            store.Worldmap.State = States.L2;
+            store.Worldmap.transition = Transitions.S;
+        }
+    }
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace telrira.wm
+{
+    /// <summary>
+    /// Animator state behaviour; entering its state records the L3-to-boss move in the shared
+    /// store.
+    /// </summary>
+    public class TransitionL3LB : StateMachineBehaviour
+    {
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            store.Worldmap.transition = Transitions.L3LB;
+        }
+    }
+}
