@@ -67,7 +67,7 @@ namespace telrira.wm
             }
 
             // Confirm only opens the load panel when no transition is running.
-            if (dotA != 0.0f && Worldmap.transition == Transitions.NONE)
+            if (dotA != 0.0f && Worldmap.transition == Transitions.S)
             {
                 switch (Worldmap.State)
                 {
@@ -79,7 +79,7 @@ namespace telrira.wm
             }
 
             // Transition states are set by the animator behaviours; any move hides the bubble.
-            if (Worldmap.transition != Transitions.NONE)
+            if (Worldmap.transition != Transitions.S)
             {
                 bubble.Hide();
             }

@@ -6,6 +6,18 @@ using telrira.store;
 
 namespace telrira.wm
 {
+    /// <summary>
+    /// Build indices of the scenes loaded from the world map; the world map itself is 1.
+    /// </summary>
+    public enum Scenes
+    {
+        MAIN = 0,
+        L1 = 2,
+        L2 = 3,
+        L3 = 4,
+        LB = 5
+    }
+
     public enum Menu
     {
         LOAD = 0,
