@@ -147,7 +147,6 @@ public class FSM_State
             randomPoint.y = 0;
         }while(!UnityEngine.AI.NavMesh.SamplePosition((target + randomPoint * distance), out hit, npc.GetAwarenessDistance(), UnityEngine.AI.NavMesh.AllAreas));
 
-        // The sampled point is scaled by half the agent radius, not offset.
-        return hit.position * (agent.radius / 2);
+        return hit.position;
     }
 }

@@ -129,20 +129,20 @@ public class SpawnerManager : MonoBehaviour
             }break;
         }
 
-        // The integer overload returns 0 to 9. The loop picks the first tank whose running total
-        // reaches zero, so a roll of 0 always picks Grit even when its weight is zero. For
-        // example, a Medium roll of 5 minus 1 and 3 leaves 1, and minus 3 more gives Sami.
+        // The integer overload returns 0 to 9. The loop picks the first tank at which the running
+        // total falls below zero, so a tank of weight zero is never drawn. For example, a Medium
+        // roll of 5 minus 1 and 3 leaves 1, and minus 3 more gives Sami.
         float total = UnityEngine.Random.Range(0, 10);   
 
         for (int i = 0; i < listSpawn.Length; i++)
         {
             total -= weightSpawn[i];
 
-            if(total <= 0)
+            if(total < 0)
                 return listSpawn[i];
         }
 
-        // Reached only when the weights sum below the roll; the last prefab is the fallback.
+        // Reached only when the weights sum to no more than the roll; the last prefab is the fallback.
         return listSpawn[listSpawn.Length - 1];
     }
 

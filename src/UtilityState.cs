@@ -236,7 +236,7 @@ public class UtilityState
             randomDirection.y = 0;
         } while (!NavMesh.SamplePosition(target + randomDirection * distance, out navHit, npc.GetAwarenessDistance(), NavMesh.AllAreas));
         
-        return navHit.position*(agent.radius/2);
+        return navHit.position;
     }
 
     protected bool HasBeenTarget()

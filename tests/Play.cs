@@ -1,4 +1,5 @@
 using System.IO;
+using telrira.store;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -12,8 +13,9 @@ public sealed class Play
     private readonly StringWriter output = new StringWriter();
     private readonly Session session;
 
-    public Play(int scene, int seed = 1)
+    public Play(int scene, int seed = 1, DifficultyLevel difficulty = DifficultyLevel.Medium)
     {
+        LevelSettings.InitDifficulty(difficulty);
         UnityEngine.Random.InitState(seed);
         session = new Session(output);
         if (scene != 0) Run("scene " + scene);
@@ -33,7 +35,29 @@ public sealed class Play
         return said;
     }
 
+    public bool Quit => session.Quit;
+
+    /// <summary>Runs frames until the condition holds, at most the given number; false if it never did.</summary>
+    public bool Until(System.Func<bool> condition, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (condition()) return true;
+            Run("frames 1");
+        }
+        return condition();
+    }
+
     public static GameObject Find(string path) => GameObject.Find(path);
 
     public static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    public static int Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
+
+    public static GameObject Selected => UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+
+    public static bool Glows(string path) =>
+        Find(path).GetComponent<TMPro.TMP_Text>().fontSharedMaterial.IsKeywordEnabled(TMPro.ShaderUtilities.Keyword_Glow);
+
+    public static string Text(string path) => Find(path).GetComponent<UnityEngine.UI.Text>().text;
 }

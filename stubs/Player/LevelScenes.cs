@@ -1,7 +1,7 @@
 // Stand-in for the level scenes (2-4: L1-L3, 5: the boss level LB) and their prefabs, as the
 // level scripts look them up. Layout (x, z): the player starts at (0, 0) facing +z; coins at
 // (6, 0), (10, 0), (14, 0); a heart at (-6, 0); an hourglass at (0, -6); a bullet at (6, -6);
-// stars at (0, 10), (0, 20), (0, 30); the walkable area runs from -50 to 50.
+// stars at (0, 10), (0, 20), (0, 30); walls close the walkable area from -50 to 50.
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -58,6 +58,11 @@ namespace UnityPlayer
             Box("Obstacle", null, new Vector3(-20, 1, 20), new Vector3(4, 2, 4), "Obstacles");
             Box("Obstacle", null, new Vector3(20, 1, 20), new Vector3(4, 2, 4), "Obstacles");
             Box("Obstacle", null, new Vector3(-20, 1, -20), new Vector3(4, 2, 4), "Obstacles");
+            foreach (int side in new[] { -1, 1 })
+            {
+                Box("Wall", null, new Vector3(0, 1, 52 * side), new Vector3(110, 2, 2), "Obstacles");
+                Box("Wall", null, new Vector3(52 * side, 1, 0), new Vector3(2, 2, 110), "Obstacles");
+            }
             Obj("Main Camera", null, new Vector3(0, 60, -5), "MainCamera");
             Obj("Directional Light", null, new Vector3(0, 10, 0)).AddComponent<DynamicDayLight>();
 

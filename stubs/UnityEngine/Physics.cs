@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics: axis-aligned box colliders, rigidbodies moved by their velocity
-// and gravity, OnCollisionEnter / OnTriggerEnter on the frame two boxes start to overlap (one of
-// them with a rigidbody), and raycasts against the non-trigger boxes.
+// and gravity and pushed out of the static boxes they run into, OnCollisionEnter / OnTriggerEnter
+// on the frame two boxes start to overlap (one of them with a rigidbody), and raycasts against
+// the non-trigger boxes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,19 +29,16 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        private static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static HashSet<(int, int)> contacts = new HashSet<(int, int)>();
 
         internal static void Step(float dt)
@@ -54,6 +52,7 @@ namespace UnityEngine
             List<Collider> colliders = Engine.ActiveComponents<Collider>();
             var now = new HashSet<(int, int)>();
             var entered = new List<(Collider, Collider)>();
+            var solid = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -64,6 +63,7 @@ namespace UnityEngine
                     var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
                     now.Add(key);
                     if (!contacts.Contains(key)) entered.Add((a, b));
+                    if (!a.isTrigger && !b.isTrigger) solid.Add((a, b));
                 }
             contacts = now;
 
@@ -77,10 +77,32 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Engine.SendToObject(a.m_GameObject, "OnCollisionEnter", new Collision { gameObject = b.m_GameObject, collider = b });
-                    if (b && a) Engine.SendToObject(b.m_GameObject, "OnCollisionEnter", new Collision { gameObject = a.m_GameObject, collider = a });
+                    Engine.SendToObject(a.m_GameObject, "OnCollisionEnter", new Collision { gameObject = b.m_GameObject });
+                    if (b && a) Engine.SendToObject(b.m_GameObject, "OnCollisionEnter", new Collision { gameObject = a.m_GameObject });
                 }
             }
+
+            foreach ((Collider a, Collider b) in solid)
+            {
+                if (!a || !b || (a.m_GameObject.GetComponent<Rigidbody>() == null) == (b.m_GameObject.GetComponent<Rigidbody>() == null)) continue;
+                (Collider body, Collider wall) = a.m_GameObject.GetComponent<Rigidbody>() != null ? (a, b) : (b, a);
+                if (Overlap(body, wall)) body.m_GameObject.m_Transform.position += PushOut(body, wall);
+            }
+        }
+
+        /// <summary>The shortest move that takes the body's box out of the static box.</summary>
+        private static Vector3 PushOut(Collider body, Collider wall)
+        {
+            Vector3 bmin = body.min, bmax = body.max, wmin = wall.min, wmax = wall.max;
+            var ways = new[]
+            {
+                new Vector3(wmax.x - bmin.x, 0, 0), new Vector3(wmin.x - bmax.x, 0, 0), new Vector3(0, wmax.y - bmin.y, 0),
+                new Vector3(0, wmin.y - bmax.y, 0), new Vector3(0, 0, wmax.z - bmin.z), new Vector3(0, 0, wmin.z - bmax.z)
+            };
+            Vector3 shortest = ways[0];
+            foreach (Vector3 way in ways)
+                if (way.sqrMagnitude < shortest.sqrMagnitude) shortest = way;
+            return shortest;
         }
 
         private static bool Overlap(Collider a, Collider b)
@@ -107,7 +129,7 @@ namespace UnityEngine
                 if (near <= maxDistance && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = c, point = origin + d * near, distance = near };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
