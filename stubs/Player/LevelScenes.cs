@@ -86,12 +86,6 @@ namespace UnityPlayer
         }
 
         /// <summary>A prefab asset: kept out of the scene, only copied by Instantiate.</summary>
-        private static T Prefab<T>(T prefab) where T : Component
-        {
-            Engine.MakeAsset(prefab.gameObject);
-            return prefab;
-        }
-
         private static GameObject Prefab(GameObject prefab)
         {
             Engine.MakeAsset(prefab);
@@ -137,7 +131,8 @@ namespace UnityPlayer
             enemy.canonRotationSpeed = BaseTank.CanonRotationSpeed.Medium;
             enemy.awarenessDistance = distance;
             enemy.awarenessAngle = angle;
-            return Prefab(enemy);
+            Prefab(enemy.gameObject);
+            return enemy;
         }
 
         private static GameObject Pickup(string name, Collectables.CollectibleTypes type, Vector3 position, string tag = null)

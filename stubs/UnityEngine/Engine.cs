@@ -28,12 +28,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and the clock, as a fresh start of the player.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in Subtrees(roots.ToArray())) MarkDestroyed(go);
-            roots.Clear();
-            destroys.Clear();
-            invokes.Clear();
-            coroutines.Clear();
-            Physics.contacts.Clear();
+            Unload(false);
             activeScene = pendingScene = -1;
             quit = false;
             Time.time = Time.deltaTime = 0;
@@ -80,12 +75,27 @@ namespace UnityEngine
         {
             int index = pendingScene;
             pendingScene = -1;
-            GameObject[] old = Subtrees(roots.ToArray()).ToArray();
-            foreach (GameObject go in old)
-                if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Disable(c);
-            foreach (GameObject go in old)
-                foreach (Component c in go.components.ToArray())
-                    if (c.awoken) { c.awoken = false; Send(c, "OnDestroy"); }
+            Unload(true);
+            activeScene = index;
+            loading = true;
+            try { SceneManagement.SceneManager.scenesInBuild[index](); }
+            finally { loading = false; }
+            foreach (GameObject root in roots.ToArray()) Activate(root);
+            SceneManagement.SceneManager.OnLoaded(index);
+        }
+
+        /// <summary>Destroys every object of the scene, with OnDisable and OnDestroy when sent, and drops what was queued.</summary>
+        private static void Unload(bool messages)
+        {
+            List<GameObject> old = Subtrees(roots.ToArray());
+            if (messages)
+            {
+                foreach (GameObject go in old)
+                    if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Disable(c);
+                foreach (GameObject go in old)
+                    foreach (Component c in go.components.ToArray())
+                        if (c.awoken) { c.awoken = false; Send(c, "OnDestroy"); }
+            }
             foreach (GameObject go in old) MarkDestroyed(go);
             roots.Clear();
             destroys.Clear();
@@ -93,12 +103,6 @@ namespace UnityEngine
             coroutines.Clear();
             Physics.contacts.Clear();
             AI.NavMesh.ClearWalkableArea();
-            activeScene = index;
-            loading = true;
-            try { SceneManagement.SceneManager.scenesInBuild[index](); }
-            finally { loading = false; }
-            foreach (GameObject root in roots.ToArray()) Activate(root);
-            SceneManagement.SceneManager.OnLoaded(index);
         }
 
         /// <summary>Takes the object out of the scene as a prefab asset: never found, updated or sent messages, only copied.</summary>
@@ -190,7 +194,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                var clone = (Component)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+                var clone = (Component)c.Copy();
                 clone.m_GameObject = copy;
                 clone.awoken = clone.enabledCalled = clone.started = false;
                 copy.components.Add(clone);

@@ -25,6 +25,8 @@ namespace UnityEngine
                 throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
         }
 
+        internal Object Copy() => (Object)MemberwiseClone();
+
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -231,8 +233,9 @@ namespace UnityEngine
         {
             if (path.StartsWith("/"))
             {
-                GameObject root = Engine.roots.Find(r => r.m_Name == path.Split('/')[1]);
-                return root == null ? null : root.m_Transform.Find(path.Substring(path.IndexOf('/', 1) < 0 ? path.Length : path.IndexOf('/', 1) + 1));
+                string[] fromRoot = path.Substring(1).Split(new[] { '/' }, 2);
+                GameObject root = Engine.roots.Find(r => r.m_Name == fromRoot[0]);
+                return root?.m_Transform.Find(fromRoot.Length > 1 ? fromRoot[1] : "");
             }
             Transform t = this;
             if (path.Length == 0) return t;

@@ -33,14 +33,14 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        private static EventSystem scenes;
+        private static EventSystem sceneSystem;
         private GameObject selected;
         private bool alreadySelecting;
 
-        public EventSystem() { scenes = this; }
+        public EventSystem() { sceneSystem = this; }
 
         /// <summary>The scene's event system, null when it has none.</summary>
-        public static EventSystem current => scenes ? scenes : null;
+        public static EventSystem current => sceneSystem ? sceneSystem : null;
 
         public GameObject currentSelectedGameObject => selected;
 
