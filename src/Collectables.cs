@@ -64,10 +64,10 @@ public class Collectables : MonoBehaviour
 
         elapsedTime += Time.deltaTime;
 
-        // Wraps the clock back by 720 seconds so it never grows without bound; coin and star
-        // scores read this same clock, so they jump upward after the wrap.
+        // Wraps the clock back to 60 seconds so it never grows without bound; coin and star
+        // scores read this same clock and are already spent at 60, so they stay spent.
         if(elapsedTime > 360)
-            elapsedTime = -360;
+            elapsedTime = 60;
     }
 
     private void OnTriggerEnter(Collider col) 

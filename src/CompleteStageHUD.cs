@@ -15,7 +15,7 @@ public class CompleteStageHUD : MonoBehaviour
     public GameObject[] emptyStars;
 
     float scoreValue;
-    float highscoreValue;
+    static float highscoreValue;
     
     public void Init(float scoreValue = 0)
     {
@@ -32,8 +32,7 @@ public class CompleteStageHUD : MonoBehaviour
         if (scoreValue > 20000)
             beginStars = 3;
 
-        // The high score lives only on this component, so it starts at zero each time the scene
-        // loads.
+        // The high score is static, so it is kept across scene loads for the life of the process.
         if(scoreValue > highscoreValue)
         {
             score.gameObject.SetActive(false);

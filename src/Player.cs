@@ -291,7 +291,11 @@ public class Player : BaseTank
      ******************/
     public void OnShoot(InputAction.CallbackContext context)
     {
-        Fire();
+        // One press sends started, performed and canceled; only performed fires, and only while
+        // the tank plays, as in Update.
+        if(context.performed && !isGamePaused && !hasCompleteStage && IsAlive()){
+            Fire();
+        }
     }
     
     public void OnMove(InputAction.CallbackContext value)

@@ -36,8 +36,8 @@ public class PursueTracker : FSM_State
             Exit();
         }
 
-        // If this and the sight check both hold in one frame, Patrol is the nextState left set.
-        if (agent.remainingDistance < 1f)
+        // Seeing the player comes first; the tracked spot reached without a sighting gives Patrol.
+        else if (agent.remainingDistance < 1f)
         {
             nextState = new Patrol(npc, agent);
             Exit();

@@ -29,6 +29,8 @@ public class UtilityAvoidShell : UtilityState
         {
             foreach (GameObject shell in shells)
             {
+                // A shell destroyed since this state was built is skipped; the others still count.
+                if (!shell) continue;
                 // A ray along the shell's forward predicts its path. This relies on ArcShell
                 // keeping forward aligned with velocity, and the ray's first collider must be this
                 // tank.
@@ -58,6 +60,12 @@ public class UtilityAvoidShell : UtilityState
         }
         catch (MissingReferenceException)
         {
+        }
+
+        // Once no shell is heading at the tank, the utilities are scored again.
+        if (!HasBeenTarget())
+        {
+            Exit();
         }
     }
 

@@ -40,6 +40,11 @@ public class UtilityFlee : UtilityState
                 randomPoint = half;
             }
         }
+        else
+        {
+            // Far enough away: the utilities are scored again.
+            Exit();
+        }
     }
 
 

@@ -26,11 +26,11 @@ public class UtilityPatrol : UtilityState
         Debug.DrawRay(npc.transform.position, randomPoint - npc.transform.position, Color.blue);
         agent.SetDestination(randomPoint);
 
-        // Re-running Enter picks a fresh random point once the tank is within 2 units of the
-        // current one.
-        if (agent.remainingDistance < 2)
+        // Once the path is found and the tank is within 2 units of the point, the patrol leg
+        // ends and the utilities are scored again.
+        if (!agent.pathPending && agent.remainingDistance < 2)
         {
-            Enter();
+            Exit();
         }
     }
 

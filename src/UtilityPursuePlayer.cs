@@ -19,11 +19,13 @@ public class UtilityPursuePlayer : UtilityState
     {
         agent.SetDestination(player.transform.position);
 
-        // remainingDistance is path length, not straight-line distance. The tank halts within 6
-        // and resumes beyond it.
-        if (agent.remainingDistance < 6)
+        // remainingDistance is path length, not straight-line distance. Once the path is found,
+        // within 6 the player is reached and the utilities are scored again; beyond it the tank
+        // drives on.
+        if (!agent.pathPending && agent.remainingDistance < 6)
         {
             agent.isStopped = true;
+            Exit();
         }
         else
         {

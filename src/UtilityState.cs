@@ -112,7 +112,6 @@ public class UtilityState
         float sigmoide = Mathf.Pow(A * 0.68f, (-(min / max) * 12) + 6);
         stateUtilities[STATE.AVOID_SHELL] = 1 - (1/(1 + sigmoide));
 
-        stateUtilities[STATE.AVOID_SHELL] = 1 - (min/max);
         // Set distance in range with upper limit
         dist = Vector3.Distance(npc.transform.position, player.transform.position);
         if (dist > 200f){
@@ -243,10 +242,10 @@ public class UtilityState
     {
         try
         {
-            // Cached shells may be destroyed by now; touching one throws
-            // MissingReferenceException, which ends the scan with false.
+            // Cached shells may be destroyed by now; those are skipped and the rest still count.
             foreach (GameObject shell in shells)
             {
+                if (!shell) continue;
                 if (Physics.Raycast(shell.transform.position, shell.transform.forward, out RaycastHit hit, float.PositiveInfinity))
                 {
                     if (hit.collider.gameObject == npc.gameObject)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using telrira.store;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,11 @@ public class LevelTests
         play.Run("press Shoot", "frames 5");
         Assert.Equal(1, max.GetHP());
         Assert.True(max != null);
+
+        play = new Play(2).Run("frames 1");
+        play.Said();
+        play.Run("press Pause", "press Shoot", "release Shoot", "press Pause", "press Shoot", "frames 31", "release Shoot");
+        Assert.Equal(1, Count(play.Said(), "sound Shot"));
 
         play = new Play(2).Run("frames 1", "press RotateCanonClockwise", "frames 20", "release RotateCanonClockwise", "press Shoot");
         GameObject shell = Play.Find("Shell(Clone)");
@@ -111,6 +117,13 @@ public class LevelTests
         Assert.Equal(7, player.GetMovementSpeed());
         Assert.Equal(0.5f, player.GetShootingSpeed());
 
+        Collectables coin = Play.Find("Coin").GetComponent<Collectables>();
+        typeof(Collectables).GetField("elapsedTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(coin, 360f);
+        play.Run("frames 1");
+        float score = hud.scoreValue;
+        coin.Collect();
+        Assert.Equal(score, hud.scoreValue);
+
         play = new Play(2, 1, DifficultyLevel.Easy);
         player = Play.Get<Player>();
         Assert.True(play.Until(() => player.GetHP() == 2, 3600));
@@ -135,6 +148,10 @@ public class LevelTests
         Assert.Equal(score > 20000 ? 3 : score > 10000 ? 2 : 1, Active(complete.stars));
         play.Run("click Button_Back", "frames 1");
         Assert.Equal(1, Play.Scene);
+
+        play.Run("scene 2", "move 0 1", "frames 270", "move 0 0", "frames 1");
+        Assert.Null(Play.Find("HUDManager/CompleteStageHUD/Text_HighScore"));
+        Assert.Equal($"Score: {score:0}", Play.Text("HUDManager/CompleteStageHUD/Text_Score"));
     }
 
     [Fact]
@@ -199,6 +216,10 @@ public class LevelTests
         Assert.True(Vector3.Angle(new Vector3(aim.x, 0, aim.z), boss.turret.transform.forward) < 5);
         Assert.Contains("sound Shot", play.Said());
         Assert.NotNull(Play.Find("Shell(Clone)"));
+
+        FieldInfo state = typeof(Boss1).GetField("currentUtilityState", BindingFlags.NonPublic | BindingFlags.Instance);
+        object patrol = state.GetValue(boss);
+        Assert.True(play.Until(() => state.GetValue(boss) != patrol, 3000));
 
         for (int i = 0; i < 5; i++) boss.GettingHit();
         play.Run("frames 2");

@@ -127,5 +127,19 @@ public class MenuTests
             play.Run("frames 30");
             Assert.True((Play.Find(light).transform.eulerAngles - before).magnitude > 0.1f, light + " in scene " + scene);
         }
+
+        foreach ((int scene, string light) in new[] { (0, "Map Light"), (1, "Directional Light") })
+        {
+            var play = new Play(scene);
+            Transform sway = Play.Find(light).transform;
+            Vector3 start = sway.forward;
+            float widest = 0;
+            for (int i = 0; i < 600; i++)
+            {
+                play.Run("frames 1");
+                widest = System.Math.Max(widest, Vector3.Angle(start, sway.forward));
+            }
+            Assert.InRange(widest, 10f, 18.1f);
+        }
     }
 }

@@ -16,6 +16,8 @@ public sealed class Play
     public Play(int scene, int seed = 1, DifficultyLevel difficulty = DifficultyLevel.Medium)
     {
         LevelSettings.InitDifficulty(difficulty);
+        // A new start: the high score kept for the life of the process begins at zero.
+        typeof(CompleteStageHUD).GetField("highscoreValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
         UnityEngine.Random.InitState(seed);
         session = new Session(output);
         if (scene != 0) Run("scene " + scene);

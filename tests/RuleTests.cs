@@ -144,7 +144,7 @@ public class AiRuleTests
     }
 
     [Fact]
-    public void UtilityFleeGrowsAsHitPointsFallAndPatrolFallsWithDistance()
+    public void UtilityFleeGrowsAsHitPointsFallPatrolFallsWithDistanceAndAShellAimedAtTheTankCounts()
     {
         new Play(5).Run("frames 1");
         Boss1 boss = Play.Get<Boss1>();
@@ -162,6 +162,9 @@ public class AiRuleTests
         Assert.Equal((0f, 0.4f), (full[UtilityState.STATE.FLEE], hurt[UtilityState.STATE.FLEE]), new Close());
         Assert.Equal((0.75f, 0f), (full[UtilityState.STATE.PATROL], hurt[UtilityState.STATE.PATROL]), new Close());
         Assert.Equal(1 - 40 / 150f, full[UtilityState.STATE.PURSUE_PLAYER], 4);
+
+        Object.Instantiate(boss.shellPrefab, boss.transform.position + new Vector3(0, 1, 10), Quaternion.LookRotation(-Vector3.forward));
+        Assert.Equal(1 - 1 / (1 + Mathf.Pow(2.718f * 0.68f, -6)), Scores()[UtilityState.STATE.AVOID_SHELL], 4);
     }
 
     private class Close : IEqualityComparer<(float, float)>

@@ -116,7 +116,8 @@ namespace UnityPlayer
 
         /// <summary>
         /// In the world map the actions are PanzerController.controls; in a level they reach the
-        /// player tank's On(Action) handlers as PlayerInput sends them.
+        /// player tank's On(Action) handlers as PlayerInput sends them: a press started then performed,
+        /// a release canceled.
         /// </summary>
         private void Input(string verb, string action, Vector2 value)
         {
@@ -125,6 +126,7 @@ namespace UnityPlayer
                 MethodInfo handler = typeof(Player).GetMethod("On" + action, new[] { typeof(InputAction.CallbackContext) });
                 if (handler == null) { output.WriteLine("no action " + action); return; }
                 bool none = verb == "release" || (verb == "move" && value == Vector2.zero);
+                if (verb == "press") handler.Invoke(player, new object[] { new InputAction.CallbackContext(InputActionPhase.Started, value) });
                 var context = new InputAction.CallbackContext(none ? InputActionPhase.Canceled : InputActionPhase.Performed, none ? Vector2.zero : value);
                 handler.Invoke(player, new object[] { context });
             }

@@ -49,6 +49,9 @@ namespace UnityEngine.AI
             return true;
         }
 
+        /// <summary>Paths are found at once here, so none is ever pending.</summary>
+        public bool pathPending => false;
+
         public float remainingDistance
         {
             get

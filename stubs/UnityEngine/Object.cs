@@ -228,15 +228,9 @@ namespace UnityEngine
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right => rotation * Vector3.right;
 
-        /// <summary>The descendant at a "Child/Grandchild" path, inactive ones too; a leading "/" starts at the scene root.</summary>
+        /// <summary>The descendant at a "Child/Grandchild" path, inactive ones too.</summary>
         public Transform Find(string path)
         {
-            if (path.StartsWith("/"))
-            {
-                string[] fromRoot = path.Substring(1).Split(new[] { '/' }, 2);
-                GameObject root = Engine.roots.Find(r => r.m_Name == fromRoot[0]);
-                return root?.m_Transform.Find(fromRoot.Length > 1 ? fromRoot[1] : "");
-            }
             Transform t = this;
             if (path.Length == 0) return t;
             foreach (string part in path.Split('/'))

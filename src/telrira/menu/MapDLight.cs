@@ -17,20 +17,23 @@ namespace telrira.menu
         [Range(0.0f, 360.0f)]
         public float deviationY = 10.0f;
 
+        private Quaternion startRotation;
+
+        void Start()
+        {
+            startRotation = transform.rotation;
+        }
+
         void Update()
         {
             // With speedX 4/6 one full swing takes about 9.4 seconds.
             float aX = Mathf.Sin(Time.time * speedX) * deviationX;
             float aY = Mathf.Sin(Time.time * speedY) * deviationY;
-            // The degree amplitude is converted to radians before being passed to Euler, which
-            // takes degrees, so each frame's step is tiny, e.g. 15 degrees becomes about 0.26
-            // degrees.
-            Quaternion qOscillate = Quaternion.Euler(new Vector3(Mathf.Deg2Rad * aX,
-                                                                 Mathf.Deg2Rad * aY,
-                                                                 0.0f));
-            // Applied on top of the current rotation every frame, so the offsets accumulate rather
-            // than setting an absolute angle.
-            transform.rotation *= qOscillate;
+            // Euler takes the degree amplitudes as they are.
+            Quaternion qOscillate = Quaternion.Euler(new Vector3(aX, aY, 0.0f));
+            // Set on the starting rotation, not on top of the current one, so the swing stays
+            // within the deviation at any frame rate.
+            transform.rotation = startRotation * qOscillate;
         }
     }
 }

@@ -15,8 +15,7 @@ namespace telrira.wm
             panzer = GameObject.Find("/PanzerCTR");
             canvas = GameObject.Find("/Canvas");
             panelLoad = canvas.transform.Find("Panel_Load").gameObject;
-            // A leading slash here is treated as a path from the root of the hierarchy.
-            panelReturn = canvas.transform.Find("/Canvas/Panel_Return").gameObject;
+            panelReturn = canvas.transform.Find("Panel_Return").gameObject;
         }
 
         public static void Open(Menu menu, bool overlay = false)
