@@ -142,7 +142,8 @@ public class SpawnerManager : MonoBehaviour
                 return listSpawn[i];
         }
 
-        // Reached only when the weights sum to no more than the roll; the last prefab is the fallback.
+        // Reached only when the weights sum to no more than the roll; the last prefab is the
+        // fallback.
         return listSpawn[listSpawn.Length - 1];
     }
 

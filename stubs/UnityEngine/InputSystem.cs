@@ -2,7 +2,7 @@
 // nothing while disabled, and callback contexts carry a phase and a value.
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
+    public enum InputActionPhase { Started, Performed, Canceled }
 
     public class InputAction
     {
