@@ -564,28 +564,28 @@ public class BaseTank : MonoBehaviour
     /// </summary>
     public float GetAwarenessDistance()
     {
-        float speed = 0;
+        float distance = 0;
 
         switch (awarenessDistance)
         {
             case AwarenessDistance.Low:
-                speed = 10;
+                distance = 10;
                 break;
 
             case AwarenessDistance.Medium:
-                speed = 20;
+                distance = 20;
                 break;
 
             case AwarenessDistance.High:
-                speed = 40;
+                distance = 40;
                 break;
 
             case AwarenessDistance.Max:
-                speed = Mathf.Infinity;
+                distance = Mathf.Infinity;
                 break;
         }
 
-        return speed;
+        return distance;
     }
 
 
@@ -594,27 +594,27 @@ public class BaseTank : MonoBehaviour
     /// </summary>
     public float GetAwarenessAngle()
     {
-        float speed = 0;
+        float angle = 0;
 
         switch (awarenessAngle)
         {
             case AwarenessAngle.Low:
-                speed = 30;
+                angle = 30;
                 break;
 
             case AwarenessAngle.Medium:
-                speed = 45;
+                angle = 45;
                 break;
 
             case AwarenessAngle.High:
-                speed = 60;
+                angle = 60;
                 break;
 
             case AwarenessAngle.Max:
-                speed = 360;
+                angle = 360;
                 break;
         }
 
-        return speed;
+        return angle;
     }
 }

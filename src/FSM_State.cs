@@ -44,16 +44,16 @@ public class FSM_State
         this.agent = agent;
 
         stage = EVENT.ENTER;
-        var tempPlayer = GameObject.FindGameObjectsWithTag("Player");
-        if (tempPlayer.Length != 0)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        if (players.Length != 0)
         {
-            player = tempPlayer[0];
+            player = players[0];
         }
 
-        var tempObjective = GameObject.FindGameObjectsWithTag("Star");
-        if (tempObjective.Length != 0)
+        var stars = GameObject.FindGameObjectsWithTag("Star");
+        if (stars.Length != 0)
         {
-            objective = tempObjective[UnityEngine.Random.Range(0, tempObjective.Length)];
+            objective = stars[UnityEngine.Random.Range(0, stars.Length)];
         }
     }
 

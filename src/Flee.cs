@@ -31,10 +31,10 @@ public class Flee : FSM_State
         // While too close, it swaps the goal only for a candidate farther from the player.
         if(Vector3.Distance(player.transform.position, npc.transform.position) < distanceAwayFromPlayer)
         {
-            Vector3 tryCatchNewPosition = GetRandomNavMeshLocationNearbyTarget(npc.transform.position, distanceAwayFromPlayer);
+            Vector3 candidatePosition = GetRandomNavMeshLocationNearbyTarget(npc.transform.position, distanceAwayFromPlayer);
 
-            if(Vector3.Distance(player.transform.position, tryCatchNewPosition) > Vector3.Distance(player.transform.position, randomPoint))
-                randomPoint = tryCatchNewPosition;
+            if(Vector3.Distance(player.transform.position, candidatePosition) > Vector3.Distance(player.transform.position, randomPoint))
+                randomPoint = candidatePosition;
         }
         else
         {

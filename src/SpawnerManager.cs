@@ -149,8 +149,8 @@ public class SpawnerManager : MonoBehaviour
 
     public void Spawn()
     {
-        GameObject position = spawners[UnityEngine.Random.Range(0, spawners.Length)];
+        GameObject spawner = spawners[UnityEngine.Random.Range(0, spawners.Length)];
 
-        Instantiate(NextSpawn(), position.transform.position, position.transform.rotation);
+        Instantiate(NextSpawn(), spawner.transform.position, spawner.transform.rotation);
     }
 }

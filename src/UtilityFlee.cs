@@ -31,13 +31,13 @@ public class UtilityFlee : UtilityState
             // A nearer candidate within 20 of the tank is sampled. It replaces the destination
             // only if it lies farther from the player, so the target drifts away over successive
             // frames.
-            Vector3 half = GetRandomNavMeshLocationNearbyTarget(npc.transform.position, 20f); // A closer random point is generated around the npc
-            float distanceBeetweenRandomPointAndPlayer = Vector3.Distance(player.transform.position, half);
-            float distanceBeetweenRandomPointAndPlayerRecalculated = Vector3.Distance(player.transform.position, randomPoint);
+            Vector3 closerPoint = GetRandomNavMeshLocationNearbyTarget(npc.transform.position, 20f); // A closer random point is generated around the npc
+            float distanceBetweenCloserPointAndPlayer = Vector3.Distance(player.transform.position, closerPoint);
+            float distanceBetweenRandomPointAndPlayer = Vector3.Distance(player.transform.position, randomPoint);
 
-            if (distanceBeetweenRandomPointAndPlayer > distanceBeetweenRandomPointAndPlayerRecalculated) // If the closer point is farther from the player than the current point, it becomes the new destination
+            if (distanceBetweenCloserPointAndPlayer > distanceBetweenRandomPointAndPlayer) // If the closer point is farther from the player than the current point, it becomes the new destination
             {
-                randomPoint = half;
+                randomPoint = closerPoint;
             }
         }
         else

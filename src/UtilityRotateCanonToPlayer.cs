@@ -20,14 +20,14 @@ public class UtilityRotateCanonToPlayer : UtilityState
         Vector3 turretPosition = npc.turret.transform.position;
         Vector3 playerPosition = player.transform.position;
         // The aim vector is flattened to y = 0 below, so the turret only yaws and never pitches.
-        Vector3 turretRotation = (playerPosition - turretPosition).normalized;
+        Vector3 dirToPlayer = (playerPosition - turretPosition).normalized;
         Vector3 transformForward = npc.transform.forward.normalized;
 
         // Inside awareness range the turret eases toward the player. Outside it, the turret eases
         // back to the hull's facing at half the rate.
         if (Vector3.Distance(turretPosition, playerPosition) < npc.GetAwarenessDistance())
         {
-            Quaternion lookRotation = Quaternion.LookRotation(new Vector3(turretRotation.x, 0, turretRotation.z));
+            Quaternion lookRotation = Quaternion.LookRotation(new Vector3(dirToPlayer.x, 0, dirToPlayer.z));
             // Slerp with a deltaTime-scaled factor closes a fraction of the remaining gap each
             // frame, so the turning is fast at first and slows near the target, not a constant
             // angular speed.

@@ -38,9 +38,9 @@ public class UtilityState
         this.agent = agent;
         this.stage = EVENT.ENTER;  
         // Only the first object tagged Player is used.
-        GameObject[] cameras = GameObject.FindGameObjectsWithTag("Player");
-        if(cameras.Length > 0)
-            this.player = cameras[0];
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        if(players.Length > 0)
+            this.player = players[0];
         allies = GameObject.FindGameObjectsWithTag("Enemy");
         // Taken once here, so shells fired after this state is built are not included;
         // ComputeUtility searches again each time.
@@ -260,10 +260,10 @@ public class UtilityState
     // Rotates the turret towards the player on the horizontal plane
     private void RotateCanon()
     {
-        Vector3 aux1 = npc.turret.transform.position;
-        Vector3 auxDirPlayer = (player.transform.position - aux1).normalized;
+        Vector3 turretPosition = npc.turret.transform.position;
+        Vector3 dirToPlayer = (player.transform.position - turretPosition).normalized;
         Vector3 left = npc.transform.forward.normalized;
-        var targetRotation = Quaternion.LookRotation(new Vector3(auxDirPlayer.x,0,auxDirPlayer.z));
+        var targetRotation = Quaternion.LookRotation(new Vector3(dirToPlayer.x,0,dirToPlayer.z));
         // Quaternion.Slerp clamps t to 1, so the turret snaps to face the player every frame.
         npc.turret.transform.rotation = Quaternion.Slerp(npc.turret.transform.rotation, targetRotation, 10);
     }

@@ -7,13 +7,13 @@ public class WaypointDebug : MonoBehaviour
     {
         GameObject[] allWPs = GameObject.FindGameObjectsWithTag("wp");
         int id = 1;
-        foreach (GameObject gameObject in allWPs)
+        foreach (GameObject wp in allWPs)
         {
-            if (gameObject != overlook)
+            if (wp != overlook)
             {
                 // Three-digit padding: id 7 gives WP007, and from 1000 the names grow to four
                 // digits.
-                gameObject.name = "WP" + string.Format("{0:000}", id);
+                wp.name = "WP" + string.Format("{0:000}", id);
                 id++;
             }
         }

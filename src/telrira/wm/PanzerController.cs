@@ -39,35 +39,35 @@ namespace telrira.wm
         void Update()
         {
             // Move is a signed axis: positive goes to the next level, negative to the previous.
-            float dotL2 = controls.Worldmap.Move.ReadValue<float>();
-            float dotA = controls.Worldmap.Confirm.ReadValue<float>();
-            float dotB = controls.Worldmap.Return.ReadValue<float>();
+            float moveValue = controls.Worldmap.Move.ReadValue<float>();
+            float confirmValue = controls.Worldmap.Confirm.ReadValue<float>();
+            float returnValue = controls.Worldmap.Return.ReadValue<float>();
 
             switch (Worldmap.State)
             {
                 case States.L1:
                     bubble.UpdateLevel(transform);
                     // The bubble is refreshed every frame while resting on a level.
-                    if (dotL2 > 0.0f) { animator.SetTrigger(Params.L1L2TR); }
+                    if (moveValue > 0.0f) { animator.SetTrigger(Params.L1L2TR); }
                     break;
                 case States.L2:
                     bubble.UpdateLevel(transform);
-                    if (dotL2 > 0.0f) { animator.SetTrigger(Params.L2L3TR); }
-                    else if (dotL2 < 0.0f) { animator.SetTrigger(Params.L2L1TR); }
+                    if (moveValue > 0.0f) { animator.SetTrigger(Params.L2L3TR); }
+                    else if (moveValue < 0.0f) { animator.SetTrigger(Params.L2L1TR); }
                     break;
                 case States.L3:
                     bubble.UpdateLevel(transform);
-                    if (dotL2 > 0.0f) { animator.SetTrigger(Params.L3LBTR); }
-                    if (dotL2 < 0.0f) { animator.SetTrigger(Params.L3L2TR); }
+                    if (moveValue > 0.0f) { animator.SetTrigger(Params.L3LBTR); }
+                    if (moveValue < 0.0f) { animator.SetTrigger(Params.L3L2TR); }
                     break;
                 case States.LB:
                     bubble.UpdateLevel(transform);
-                    if (dotL2 < 0.0f) { animator.SetTrigger(Params.LBL3TR); }
+                    if (moveValue < 0.0f) { animator.SetTrigger(Params.LBL3TR); }
                     break;
             }
 
             // Confirm only opens the load panel when no transition is running.
-            if (dotA != 0.0f && Worldmap.transition == Transitions.S)
+            if (confirmValue != 0.0f && Worldmap.transition == Transitions.S)
             {
                 switch (Worldmap.State)
                 {
@@ -86,7 +86,7 @@ namespace telrira.wm
 
             // Return leaves even during a transition or with a panel open, as long as controls are
             // enabled.
-            if (dotB > 0.0f)
+            if (returnValue > 0.0f)
             {
                 Exit();
             }
