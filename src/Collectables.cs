@@ -96,7 +96,7 @@ public class Collectables : MonoBehaviour
         {
             // Stars use the same clock at ten times the weight: at 20 seconds they give 4000.
             player.hudManager.hud.AddScore((60 - elapsedTime) * 100);
-            player.GetFlat();
+            player.GetFlag();
         }
 
         if (CollectibleType == CollectibleTypes.Hourglass)

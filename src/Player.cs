@@ -147,7 +147,7 @@ public class Player : BaseTank
         }
     }
 
-    // Called by RoadSegment
+    // Called by Collectables
     public void RecoveringHitPoint()
     {
         // Capped at healthPoints, so extra calls keep it full.
@@ -160,8 +160,8 @@ public class Player : BaseTank
         hudManager.hud.DrawHP(currentHealthPoints);
     }
 
-    // Called by RoadSegment
-    public void GetFlat()
+    // Called by Collectables
+    public void GetFlag()
     {
         nFlags++;
         hudManager.hud.GetFlag();
