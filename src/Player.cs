@@ -85,7 +85,7 @@ public class Player : BaseTank
     private bool shootingBoost = false;
 
     // Control variables
-    private SimplifiedControllerInfo simplifiedControllerInfo = new SimplifiedControllerInfo(new Vector3(0f,0f,0f));
+    private SimplifiedControllerInfo simplifiedControllerInfo = new SimplifiedControllerInfo(Vector3.zero);
     private AdvancedControllerInfo advancedControllerInfo = new AdvancedControllerInfo(0, 0, 0);
 
     [Header("HUD Configuration")]

@@ -36,7 +36,7 @@ public class UtilityRotateCanonToPlayer : UtilityState
         else
         {
             Quaternion lookRotation = Quaternion.LookRotation(new Vector3(transformForward.x, 0, transformForward.z));
-            npc.turret.transform.rotation = Quaternion.Slerp(npc.turret.transform.rotation, lookRotation, Time.deltaTime * 1);
+            npc.turret.transform.rotation = Quaternion.Slerp(npc.turret.transform.rotation, lookRotation, Time.deltaTime);
         }
 
         // Each entry makes one turning step and then leaves the state, as UtilityShoot does.

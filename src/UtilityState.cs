@@ -253,7 +253,7 @@ public class UtilityState
                 }
             }
         }
-        catch  (MissingReferenceException e){}
+        catch  (MissingReferenceException){}
         return false;
     }
 
@@ -262,7 +262,6 @@ public class UtilityState
     {
         Vector3 turretPosition = npc.turret.transform.position;
         Vector3 dirToPlayer = (player.transform.position - turretPosition).normalized;
-        Vector3 left = npc.transform.forward.normalized;
         var targetRotation = Quaternion.LookRotation(new Vector3(dirToPlayer.x,0,dirToPlayer.z));
         // Quaternion.Slerp clamps t to 1, so the turret snaps to face the player every frame.
         npc.turret.transform.rotation = Quaternion.Slerp(npc.turret.transform.rotation, targetRotation, 10);

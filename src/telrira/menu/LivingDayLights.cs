@@ -16,10 +16,8 @@ namespace telrira.menu
         {
             // Scaling by deltaTime keeps the rate frame-independent: at 25 and 60 fps each step is
             // about 0.42 degrees.
-            Quaternion qRotateA = Quaternion.AngleAxis(speedA * Time.deltaTime,
-                                                       new Vector3(1.0f, 0.0f, 0.0f));
-            Quaternion qRotateB = Quaternion.AngleAxis(speedB * Time.deltaTime,
-                                                       new Vector3(0.0f, 0.0f, 1.0f));
+            Quaternion qRotateA = Quaternion.AngleAxis(speedA * Time.deltaTime, Vector3.right);
+            Quaternion qRotateB = Quaternion.AngleAxis(speedB * Time.deltaTime, Vector3.forward);
             // Post-multiplying applies the rotation in local space, so it accumulates on top of
             // the current orientation.
             transform.rotation *= qRotateA * qRotateB;
